@@ -136,9 +136,9 @@ public class Android_CamControl : MonoBehaviour {
 			//CAM ZOOM
 			if (CurrType == 3)
 			{
-				// The scale uses the live Zoom, so zooming speeds up as you zoom out. With Zoom
-				// 5000 and ZoomMax 10000, a 10 px drag upward takes 100 off ZoomMouseDown.
-				Zoom = ZoomMouseDown - (Input.mousePosition.y - MousePointDown.y) * (Zoom / ZoomMax) * 20f;
+				// The scale uses the Zoom at touch-down, so zooming speeds up as you zoom out. With
+				// Zoom 5000 and ZoomMax 10000, a 10 px drag upward takes 100 off ZoomMouseDown.
+				Zoom = ZoomMouseDown - (Input.mousePosition.y - MousePointDown.y) * (ZoomMouseDown / ZoomMax) * 20f;
 				if (Zoom < ZoomMin) Zoom = ZoomMin;
 				if (Zoom > ZoomMax) Zoom = ZoomMax;
 			}

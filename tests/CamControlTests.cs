@@ -78,9 +78,12 @@ public class CamControlTests
 	{
 		Drag(440, 700, 440, 650);
 		Assert.Equal(550, Game.Control.Zoom, 2);
+		// A held finger keeps the zoom where the drag put it, however long the drag.
 		Drag(440, 750, 440, 50, 30);
+		Assert.Equal(1320, Game.Control.Zoom, 1);
+		for (int i = 0; i < 3; i++) Drag(440, 750, 440, 50);
 		Assert.Equal(Game.Control.ZoomMax, Game.Control.Zoom);
-		Drag(440, 50, 440, 750);
+		Drag(440, 50, 440, 750, 2);
 		Assert.Equal(Game.Control.ZoomMin, Game.Control.Zoom);
 	}
 
