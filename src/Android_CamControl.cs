@@ -156,23 +156,23 @@ public class Android_CamControl : MonoBehaviour {
 		
 		if (FollowNorth == true)
 		{
-			float AngleVertDegree;
+			float AngleHorizDegree;
 			// North corresponds to AngleHoriz = π/2. This is the heading's offset from it in
 			// degrees, wrapped into [0, 360).
-			AngleVertDegree = AngleHoriz * 180 / Mathf.PI - 90;
+			AngleHorizDegree = AngleHoriz * 180 / Mathf.PI - 90;
 					
-			while (AngleVertDegree < 0) AngleVertDegree += 360;
+			while (AngleHorizDegree < 0) AngleHorizDegree += 360;
 		
-			if ((AngleVertDegree >= 0.5f) && (AngleVertDegree <= 359.5))
+			if ((AngleHorizDegree >= 0.5f) && (AngleHorizDegree <= 359.5))
 			{
 				// Decays toward 0 or 360, whichever is nearer, by 10·deltaTime per frame. It snaps
 				// exactly to north once within 0.5°.
-				if (AngleVertDegree < 180)
-						AngleVertDegree *= (1 - 10 * Time.deltaTime);
+				if (AngleHorizDegree < 180)
+						AngleHorizDegree *= (1 - 10 * Time.deltaTime);
 					else
-						AngleVertDegree = 360 - (360 - AngleVertDegree) * (1 - 10 * Time.deltaTime);
+						AngleHorizDegree = 360 - (360 - AngleHorizDegree) * (1 - 10 * Time.deltaTime);
 			
-				AngleHoriz = (AngleVertDegree + 90) * Mathf.PI / 180;
+				AngleHoriz = (AngleHorizDegree + 90) * Mathf.PI / 180;
 			}
 			else
 			{
