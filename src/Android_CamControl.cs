@@ -243,19 +243,19 @@ public class Android_CamControl : MonoBehaviour {
 			VisibleHelp = 0;
 			
 		
-		Ray Zinc;
-		RaycastHit ColI;
+		Ray GroundRay;
+		RaycastHit GroundHit;
 		
 		float CamY;
 		Vector3 Pos;
 		
-		Zinc = new Ray();
-		ColI = new RaycastHit();
+		GroundRay = new Ray();
+		GroundHit = new RaycastHit();
 		
 		CamY = 0.0f;
 		
-		Zinc.origin = new Vector3(TargetObject.transform.position.x, 10000, TargetObject.transform.position.z);
-		Zinc.direction = -Vector3.up;
+		GroundRay.origin = new Vector3(TargetObject.transform.position.x, 10000, TargetObject.transform.position.z);
+		GroundRay.direction = -Vector3.up;
 		
 		Pos = TargetObject.transform.position;
 		// The camera height below is computed from this fixed target height of 2000, not from the
@@ -269,13 +269,13 @@ public class Android_CamControl : MonoBehaviour {
 		Camera.main.transform.position = Pos;
         CamY = TargetObject.transform.position.y + Mathf.Sin(AngleVert * Mathf.PI / 180) * Zoom;
 	
-        Zinc.origin = new Vector3(Camera.main.transform.position.x, 10000, Camera.main.transform.position.z);
-		Zinc.direction = -Vector3.up;
+        GroundRay.origin = new Vector3(Camera.main.transform.position.x, 10000, Camera.main.transform.position.z);
+		GroundRay.direction = -Vector3.up;
 		
 		// The ray starts at 10000 and reaches down to y = 0. If it hits terrain, the camera is
 		// kept at least 800 units above the ground beneath it.
-		if (Physics.Raycast(Zinc, out ColI, 10000))
-			if (CamY < ColI.point.y + 800) CamY = ColI.point.y + 800;
+		if (Physics.Raycast(GroundRay, out GroundHit, 10000))
+			if (CamY < GroundHit.point.y + 800) CamY = GroundHit.point.y + 800;
 		
 		Pos = Camera.main.transform.position;
 		Pos.y = CamY;
