@@ -35,7 +35,7 @@ public class Android_CamControl : MonoBehaviour {
 	private bool FollowGPS;
 	private bool FollowNorth;
 	private Vector2 FollowOffset;
-	private bool reklam;
+	private bool AdShown;
 	
 	void Start()
 	{
@@ -81,9 +81,9 @@ public class Android_CamControl : MonoBehaviour {
 		
 		if (Input.GetMouseButton(0))
 		{
-			// reklam is never reset, so this drag ad shows once per run.
-			if (!reklam) {
-				reklam = true;
+			// AdShown is never reset, so this drag ad shows once per run.
+			if (!AdShown) {
+				AdShown = true;
 				AdBuddizBinding.ShowAd ();
 			}
 			//MOVE
