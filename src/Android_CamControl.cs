@@ -239,7 +239,7 @@ public class Android_CamControl : MonoBehaviour {
 	{
 		//Visible time 2sec
 		if (VisibleHelp>0)
-	    if ( (Time.fixedTime*1.0f - LastVisibleHelp) > 2)
+	    if ( (Time.fixedTime - LastVisibleHelp) > 2)
 			VisibleHelp = 0;
 			
 		
